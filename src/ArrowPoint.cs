@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class ArrowPoint : MonoBehaviour {
+    public Transform point;
+
+    // Update is called once per frame
+    void Update() {
+        // With no target set, the current rotation is kept.
+        if (point != null) {
+            transform.LookAt(point.localPosition);
+        }
+    }
+
+    public void pointAt(Transform cPoint) {
+        point = cPoint;
+    }
+}
