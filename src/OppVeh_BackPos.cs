@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class OppVeh_BackPos : MonoBehaviour {
     public float speedBack = 10.0f;
+    Vector3 startPos, startRot;
 	// Use this for initialization
 	void Start () {
         startPos = transform.localPosition;

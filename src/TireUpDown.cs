@@ -6,6 +6,7 @@ public partial class TireUpDown : MonoBehaviour
     public float tireDownSpeed = 0.1f;
 
     Vector3 rotationAngle = Vector3.zero;
+    Vector3 openAngle, closeAngle;
 
     void Start()
     {

@@ -2,6 +2,16 @@ using UnityEngine;
 
 // Wrong Way Indication
 
+[System.Serializable]
+public class WWI_Point
+{
+    public int _index;
+    public BoxCollider inBox;
+    public BoxCollider outBox;
+    public GameObject inSide;
+    public GameObject outSide;
+}
+
 public class WWI_Controller : MonoBehaviour
 {
     public WWI_Point[] points;
