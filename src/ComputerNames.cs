@@ -79,6 +79,7 @@ public class GameManager : MonoBehaviour {
                     rankOfVehicals[a] = childTransform.gameObject.GetComponent<RankOfVehical>();
                     // Names are picked independently, so two opponents can share one.
                     rankOfVehicals[a].userName = computerNames.name[Random.Range(0, computerNames.name.Length)];
+                    computer_Player_Names.Add(rankOfVehicals[a].userName);
                 }
             } else {
                 rankOfVehicals[a] = driveVehicals[playerPrefs.getSelectedVehical()].driver.gameObject.GetComponent<RankOfVehical>();
