@@ -80,8 +80,9 @@ public class RankCalculatorController : MonoBehaviour
     /// </summary>
     private RankOfVehical[] rankOfVehicals(RankOfVehical[] cVehicals)
     {
-        RankOfVehical[] vs = new RankOfVehical[cVehicals.Length];
         RankOfVehical[] rankWiseLap = sortInLapWiseOrder(cVehicals, true);
+        // Each pass sorts a slice of vs in place of the last result, so every pass builds on it.
+        RankOfVehical[] vs = rankWiseLap;
         int lapIndex = -1; int tmpIndex = -1;
         
         // chd[1] is the first index past the current run of equal laps, so the loop stops once
@@ -105,24 +106,18 @@ public class RankCalculatorController : MonoBehaviour
                 {
                     tmpIndex = 0;
                 }
-                RankOfVehical[] checkpointRankList = sortInCheckpointWiseOrder(rankWiseLap, tmpIndex, lapIndex - 1, true);
-                int checkpointIndex = -1; int tmpCheckIndex = -1;
+                vs = sortInCheckpointWiseOrder(vs, tmpIndex, lapIndex - 1, true);
+                // Checkpoint runs are scanned from the lap group's start and cut at its end.
+                int checkpointIndex = tmpIndex; int tmpCheckIndex = -1;
 
                 do
                 {
-                    int[] cArray = getSameCheckpointIndex(checkpointRankList, checkpointIndex);
+                    int[] cArray = getSameCheckpointIndex(vs, checkpointIndex);
                     tmpCheckIndex = checkpointIndex;
-                    checkpointIndex = cArray[1];
+                    checkpointIndex = System.Math.Min(cArray[1], lapIndex);
 
-                    if (tmpCheckIndex < 0)
-                    {
-                        tmpCheckIndex = 0;
-                    }
-
-                    // vs is replaced on every pass, so the returned order is the result of the
-                    // last distance sort only.
-                    vs = sortInDistanceWiseOrder(checkpointRankList, tmpCheckIndex, checkpointIndex - 1, false);
-                } while (checkpointIndex + 1 < checkpointRankList.Length);
+                    vs = sortInDistanceWiseOrder(vs, tmpCheckIndex, checkpointIndex - 1, false);
+                } while (checkpointIndex + 1 < lapIndex);
             }
         } while (lapIndex + 1 < rankWiseLap.Length);
 
