@@ -8,7 +8,13 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string _name;
+        /// <summary>A component's name is its object's.</summary>
+        public string name
+        {
+            get => this is Component c ? c.gameObject.name : _name;
+            set { if (this is Component c) c.gameObject.name = value; else _name = value; }
+        }
         internal bool destroyed;
 
         /// <summary>False for null and for a destroyed object, as in Unity.</summary>
