@@ -40,7 +40,6 @@ namespace UnityEngine
         const float Deg = MathF.PI / 180f;
         Vector3 angles;
 
-        public static Quaternion identity => default;
         public Vector3 eulerAngles => angles;
 
         public static Quaternion Euler(Vector3 e) =>

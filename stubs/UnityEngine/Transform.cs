@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public Transform parent => _parent;
         public Transform root => _parent == null ? this : _parent.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 
