@@ -17,8 +17,9 @@ namespace UnityEngine
         }
         internal bool destroyed;
 
-        /// <summary>False for null and for a destroyed object, as in Unity.</summary>
-        public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
+        /// <summary>False for null and for a destroyed object (a component dies with its object), as in Unity.</summary>
+        public static implicit operator bool(Object o) =>
+            !ReferenceEquals(o, null) && !(o is Component c ? c.gameObject.destroyed : o.destroyed);
         public static bool operator ==(Object a, Object b) => a ? ReferenceEquals(a, b) : !b;
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => o is Object other && this == other;
