@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class RaceTests : Play
@@ -170,6 +171,15 @@ public class RaceTests : Play
         Started(2);
         Lap(Car); Lap(Car); Lap(Car);
         Assert.Equal((4, 2), (playerPrefs.getMaxUnlockedLvl(), SessionManager.currentLevel));
+        GameManager.instance.homeBtnClick();
+        Host.Frame();
+        SharedContent menu = Host.Find<SharedContent>();
+        menu.mainMenu.openModeSelection();
+        Host.Frame();
+        menu.gameModes.selectGameDifficulty(1);
+        Assert.True(menu.levelselection.gameObject.activeSelf && !menu.gameModes.gameObject.activeSelf);
+        Assert.All(menu.levelselection.Levels, l => Assert.True(l.GetComponent<Button>().interactable));
+        Assert.Equal("600", menu.coins.text);
     }
 
     [Fact]
