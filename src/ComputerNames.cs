@@ -229,7 +229,7 @@ public class GameManager : MonoBehaviour {
             // The player always takes the last slot, after every opponent.
             gOInfos[tmpLvlInfo.oppVehInfos.Length] = new GameoverInfo();
             gOInfos[tmpLvlInfo.oppVehInfos.Length].driverName = userRoVScript.userName;
-            gOInfos[tmpLvlInfo.oppVehInfos.Length].bestLapTime = uIManagerScript.timer.getFormatedTime(Random.Range(85,120));
+            gOInfos[tmpLvlInfo.oppVehInfos.Length].bestLapTime = uIManagerScript.timer.getFormatedTime(userRoVScript.bestLapTime);
             gOInfos[tmpLvlInfo.oppVehInfos.Length].totalElapsedTime = uIManagerScript.timer.getFormatedTime(userRoVScript.elapsedTime);
             gOInfos[tmpLvlInfo.oppVehInfos.Length].vehicalName = driveVehicals[playerPrefs.getSelectedVehical()].model;
             gOInfos[tmpLvlInfo.oppVehInfos.Length].isUser = true;

@@ -144,6 +144,7 @@ public class RaceTests : Play
         LevelInfo level = game.levelsManagerScript.levelsInfo[0];
         Assert.True(over.main.activeSelf);
         Assert.Equal("Player1", over.drivers[0].text);
+        Assert.Equal(game.uIManagerScript.timer.getFormatedTime(Car.GetComponent<RankOfVehical>().bestLapTime), over.bestLapTime[0].text);
         Assert.Equal(new[] { "1", "2", "3" }, over.rankNos.Select(t => t.text));
         var opponents = level.oppVehInfos.Select(o => (Driver(o).userName, o.model)).OrderBy(r => r.model);
         Assert.Equal(opponents, over.drivers.Zip(over.vehicals, (d, v) => (d.text, v.text)).Skip(1).OrderBy(r => r.Item2));
