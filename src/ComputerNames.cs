@@ -42,6 +42,7 @@ public class GameManager : MonoBehaviour {
     public UserDriverInfo[] driveVehicals;
     public ComputerNames computerNames;
     public List<string> computer_Player_Names;
+    bool sessionIncreased;
 
     // Start is called before the first frame update
     void Start() {
@@ -256,6 +257,7 @@ public class GameManager : MonoBehaviour {
                 //Increase the current session track
                 if (levelsManagerScript.levelsInfo.Length - 1 > SessionManager.currentLevel) {
                     SessionManager.currentLevel++;
+                    sessionIncreased = true;
                 }
             }
 
@@ -309,9 +311,9 @@ public class GameManager : MonoBehaviour {
         Time.timeScale = 1f;
         uIManagerScript.closePausePanel();
         uIManagerScript.showLoadingScreen();
-        // A top-three finish has already advanced currentLevel, so passing true steps back to
-        // replay the same track; it never goes below 0.
-        if (SessionManager.currentLevel > 0 && changeSession) {
+        // A top-three finish below the last track has already advanced currentLevel, so passing true
+        // steps back to replay the same track; without that advance the level stays.
+        if (SessionManager.currentLevel > 0 && changeSession && sessionIncreased) {
             SessionManager.currentLevel--;
         }
         UnityEngine.SceneManagement.SceneManager.LoadScene("GamePlay");

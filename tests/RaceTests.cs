@@ -199,12 +199,16 @@ public class RaceTests : Play
         Assert.Equal((1f, 1), (Time.timeScale, SessionManager.currentLevel));
         Assert.True(ui.loadingScreen.activeSelf && !ui.pausePanel.activeSelf);
         game.restartBtnClick(true);
-        Assert.Equal(0, SessionManager.currentLevel);
+        Assert.Equal(1, SessionManager.currentLevel);
         Host.Frame();
         Assert.NotSame(game, Host.Find<GameManager>());
-        game = Host.Find<GameManager>();
-        game.restartBtnClick(true);
-        Assert.Equal(0, SessionManager.currentLevel);
+        foreach (int level in new[] { 1, 2 })
+        {
+            game = Started(level);
+            Lap(Car); Lap(Car); Lap(Car);
+            game.restartBtnClick(true);
+            Assert.Equal(level, SessionManager.currentLevel);
+        }
         game.pauseBtnClick();
         game.homeBtnClick();
         Host.Frame();
