@@ -209,8 +209,10 @@ public static class Scenes
         body.size = new Vector3(2f, 1f, 4f);
         VehicalFunctionality functionality = car.gameObject.AddComponent<VehicalFunctionality>();
         functionality.raycastCollideLayer = 1 << FloorLayer;
-        functionality.arrow = Add<ArrowAnim>("Arrow", car.transform);
-        functionality.arrow.transform.localPosition = new Vector3(0f, 2f, 0f);
+        // WWI_Vehical compares the arrow's local heading with the car's, so the arrow does not turn
+        // with the car: it stands in the world's frame, above the start.
+        functionality.arrow = Add<ArrowAnim>("Arrow");
+        functionality.arrow.transform.localPosition = new Vector3(0f, 2.5f, 5f);
         car.gameObject.AddComponent<WWI_Vehical>().wwiControllerScript = wwi;
         car.gameObject.AddComponent<VehicalSpeedMonitor>();
         ManualWheelRotation wheel = Add<ManualWheelRotation>("Wheel", car.transform);

@@ -62,9 +62,9 @@ public class WWI_Vehical : MonoBehaviour
     {
         float checkDiff = getPosDifference(getPosDifference(gameObject.transform.localRotation.eulerAngles.y, mainDiff), wwiControllerScript.arrow.transform.localRotation.eulerAngles.y);
 
-        // Differences in (0, 15) or (180, 360) degrees count as correct; e.g. 10 or 200 passes, 90
-        // does not.
-        if((checkDiff > 0f && checkDiff < 15f) || (checkDiff > 180f && checkDiff < 360f))
+        // Differences within 15 degrees of 0 (or of 360, the same heading) count as correct; e.g. 0,
+        // 10 or 350 passes, 90 or 200 does not.
+        if(checkDiff < 15f || checkDiff > 345f)
         {
             // For Correct Way
             if (correctWay != null && !isCorrectWayTriggerd)

@@ -252,6 +252,11 @@ public class RaceTests : Play
         Car.transform.rotation = Quaternion.Euler(new Vector3(0f, 180f, 0f));
         Host.Run(0.1f);
         Assert.Equal((1, 1), (correct, wrong));
+        Car.transform.rotation = Quaternion.Euler(Vector3.zero);
+        Host.Run(0.1f);
+        Car.transform.rotation = Quaternion.Euler(new Vector3(0f, 200f, 0f));
+        Host.Run(0.1f);
+        Assert.Equal((2, 2), (correct, wrong));
         WWI_Vehical.correctWay -= onCorrect;
         WWI_Vehical.wrongWay -= onWrong;
     }
