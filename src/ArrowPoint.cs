@@ -7,7 +7,7 @@ public class ArrowPoint : MonoBehaviour {
     void Update() {
         // With no target set, the current rotation is kept.
         if (point != null) {
-            transform.LookAt(point.localPosition);
+            transform.LookAt(point.position);
         }
     }
 

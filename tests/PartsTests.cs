@@ -130,8 +130,9 @@ public class PartsTests : Play
         Host.Frame();
         Assert.Equal(45f, anim.transform.eulerAngles.y, 3);
         Assert.Equal(45f, point.transform.eulerAngles.y, 3);
-        Transform target = Scenes.Make("Target").transform;
-        target.localPosition = new Vector3(10f, 0f, 0f);
+        Transform target = Scenes.Make("Target", Scenes.Make("Parent").transform).transform;
+        target.parent.localPosition = new Vector3(10f, 0f, 10f);
+        target.localPosition = new Vector3(0f, 0f, -10f);
         anim.setLocation(target);
         point.pointAt(target);
         Host.Frame();
