@@ -15,8 +15,7 @@ public partial class OppVeh_BackPos : MonoBehaviour {
         // Eases back to the start pose at speedBack units per second, with rotation at twice that
         // in degrees per second.
         transform.localPosition = Vector3.MoveTowards(this.transform.localPosition, startPos, speed);
-        // Euler angles move per component, so going from 350 to 10 passes down through 180 instead
-        // of across 0.
-        transform.localRotation = Quaternion.Euler(Vector3.MoveTowards(this.transform.localRotation.eulerAngles, startRot, speed*2));
+        // The rotation turns the short way, so going from 350 to 10 crosses 0.
+        transform.localRotation = Quaternion.RotateTowards(this.transform.localRotation, Quaternion.Euler(startRot), speed*2);
 	}
 }

@@ -119,6 +119,9 @@ public class PartsTests : Play
         Host.Run(1.5f);
         Assert.Equal(Vector3.zero, opponent.transform.localPosition);
         Assert.Equal(Vector3.zero, opponent.transform.localRotation.eulerAngles);
+        opponent.transform.localRotation = Quaternion.Euler(new Vector3(0f, 350f, 0f));
+        Host.Run(0.1f);
+        Assert.Equal(352f, opponent.transform.localRotation.eulerAngles.y, 3);
     }
 
     [Fact]

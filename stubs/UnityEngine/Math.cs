@@ -47,6 +47,17 @@ namespace UnityEngine
 
         static float Wrap(float a) { a %= 360f; return a < 0f ? a + 360f : a; }
 
+        /// <summary>Turns each angle the short way round, the whole turn by at most maxDegreesDelta.</summary>
+        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
+        {
+            Vector3 turn = to.angles - from.angles;
+            turn = new Vector3(Short(turn.x), Short(turn.y), Short(turn.z));
+            float m = turn.magnitude;
+            return m <= maxDegreesDelta ? to : Euler(from.angles + turn * (maxDegreesDelta / m));
+        }
+
+        static float Short(float a) { a = Wrap(a); return a > 180f ? a - 360f : a; }
+
         /// <summary>Rotates about z, then x, then y, Unity's order.</summary>
         public static Vector3 operator *(Quaternion q, Vector3 v) =>
             Turn(Turn(Turn(v, 2, q.angles.z), 0, q.angles.x), 1, q.angles.y);
