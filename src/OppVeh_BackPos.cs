@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class OppVeh_BackPos : MonoBehaviour {
+public class OppVeh_BackPos : MonoBehaviour {
     public float speedBack = 10.0f;
     Vector3 startPos, startRot;
 	// Use this for initialization

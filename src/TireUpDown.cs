@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class TireUpDown : MonoBehaviour
+public class TireUpDown : MonoBehaviour
 {
     public float tireUpSpeed = 0.1f;
     public float tireDownSpeed = 0.1f;
