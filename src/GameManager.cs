@@ -180,7 +180,7 @@ public class GameManager : MonoBehaviour {
     }
 
     public void Reset_Player_Car() {
-        driveVehicals[playerPrefs.getSelectedVehical()].driver.gameObject.GetComponent<RCC_CarControllerV3>().Reset_Car_Custom();
+        driveVehicals[playerPrefs.getSelectedVehical()].driver.Reset_Car_Custom();
     }
 
     public void Show_Curret_Lap() {

@@ -35,7 +35,7 @@ public class LevelSelection : MonoBehaviour {
         SessionManager.currentLevel = LevelNo;
         // Switching it off then on re-runs its OnEnable even if it was already showing.
         sharedcontent.loadingScreen.SetActive(false);
-		sharedcontent.loadingScreen.gameObject.SetActive (true);
+		sharedcontent.loadingScreen.SetActive (true);
 		SceneManager.LoadScene ("Gameplay");
 	}
 

@@ -4,7 +4,7 @@ public class ManualWheelRotation : MonoBehaviour {
 	private Transform trans;
 	public float speed;
     public RCC_CarControllerV3 car;
-    public Vector3 rotationAngle = new Vector3(0, 0, 0);
+    public Vector3 rotationAngle = Vector3.zero;
     public GameObject particals;
     ParticleSystem tirePartical;
     bool isParticalRunning = false;

@@ -32,7 +32,7 @@ public class VehicalFunctionality : MonoBehaviour
         RaycastHit hit;
 
         // Hits are limited to rayDistance (1 unit) and to raycastCollideLayer.
-        if (Physics.Raycast(transform.position, transform.TransformDirection(new Vector3(0f, -1f, 0f)), out hit, rayDistance, (int)raycastCollideLayer))
+        if (Physics.Raycast(transform.position, transform.TransformDirection(new Vector3(0f, -1f, 0f)), out hit, rayDistance, raycastCollideLayer))
         {
             Debug.DrawRay(transform.position, transform.TransformDirection(new Vector3(0f, -1f, 0f)) * hit.distance, Color.yellow);
             // Paired flags make each event fire once per transition rather than every frame.
