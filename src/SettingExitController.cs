@@ -60,8 +60,8 @@ public class SettingExitController : MonoBehaviour
         {
             this.musicImg.GetComponent<Image>().overrideSprite = this.musicOff;
         }
-        // "sound" uses the reverse encoding, 0 for on and 1 for off, and defaults to on.
-        if (PlayerPrefs.GetInt("sound", 0) == 0)
+        // The sound key uses the reverse encoding, 0 for on and 1 for off, and defaults to on.
+        if (PlayerPrefs.GetInt(Constants.kKEYISSOUNDMUTE, 0) == 0)
         {
             this.soundImg.GetComponent<Image>().overrideSprite = this.soundOn;
         }
@@ -69,19 +69,19 @@ public class SettingExitController : MonoBehaviour
 
     public void soundBtnClick()
     {
-        if (PlayerPrefs.GetInt("sound", 0) == 0)
+        if (PlayerPrefs.GetInt(Constants.kKEYISSOUNDMUTE, 0) == 0)
         {
             // Pausing AudioListener silences all audio, including music. Start restores only the
             // icon, not this pause.
             AudioListener.pause = true;
             this.soundImg.GetComponent<Image>().overrideSprite = this.soundOff;
-            PlayerPrefs.SetInt("sound", 1);
+            PlayerPrefs.SetInt(Constants.kKEYISSOUNDMUTE, 1);
         }
         else
         {
             AudioListener.pause = false;
             this.soundImg.GetComponent<Image>().overrideSprite = this.soundOn;
-            PlayerPrefs.SetInt("sound", 0);
+            PlayerPrefs.SetInt(Constants.kKEYISSOUNDMUTE, 0);
         }
     }
 }
