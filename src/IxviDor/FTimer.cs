@@ -17,13 +17,13 @@ namespace IxviDor
         /// </summary>
         private string completeDigitWithFormat(string numStr, int strLength)
         {
-            int num = strLength - numStr.Length;
-            string str = string.Empty;
-            for (int i = 0; i < num; i++)
+            int padCount = strLength - numStr.Length;
+            string zeros = string.Empty;
+            for (int i = 0; i < padCount; i++)
             {
-                str = str + "0";
+                zeros = zeros + "0";
             }
-            return (str + numStr);
+            return (zeros + numStr);
         }
 
         public float getCurrentTime()
@@ -40,26 +40,25 @@ namespace IxviDor
         {
             if ((lTime / 60f) < 1f)
             {
-                string str = "00:";
-                string[] strArray = lTime.ToString().Split(new char[] { '.' });
-                if ((strArray.Length == 1))
+                string zeroMinutes = "00:";
+                string[] timeParts = lTime.ToString().Split(new char[] { '.' });
+                if ((timeParts.Length == 1))
                 {
-                    return (str + this.completeDigitWithFormat(strArray[0], 2) + ":000");
+                    return (zeroMinutes + this.completeDigitWithFormat(timeParts[0], 2) + ":000");
                 }
-                return (str + this.completeDigitWithFormat(strArray[0], 2) + ":" + this.completeDigitWithFormat(strArray[1].PadRight(3, '0').Substring(0, 3), 3));
+                return (zeroMinutes + this.completeDigitWithFormat(timeParts[0], 2) + ":" + this.completeDigitWithFormat(timeParts[1].PadRight(3, '0').Substring(0, 3), 3));
             }
-            string str2 = string.Empty;
-            float num = (lTime / 60f);
+            float minutes = (lTime / 60f);
             // Whole minutes come from the text before the '.', e.g. 75.5/60 = 1.2583 gives "01".
-            str2 = str2 + this.completeDigitWithFormat(num.ToString().Split(new char[] { '.' })[0], 2) + ":";
+            string minuteText = this.completeDigitWithFormat(minutes.ToString().Split(new char[] { '.' })[0], 2) + ":";
             // Leaves the seconds within the minute, e.g. 75.5 - 1*60 = 15.5.
-            float num2 = lTime - (int.Parse(num.ToString().Split(new char[] { '.' })[0]) * 60);
-            string[] strArray2 = num2.ToString().Split(new char[] { '.' });
-            if ((strArray2.Length == 1))
+            float seconds = lTime - (int.Parse(minutes.ToString().Split(new char[] { '.' })[0]) * 60);
+            string[] secondParts = seconds.ToString().Split(new char[] { '.' });
+            if ((secondParts.Length == 1))
             {
-                return (str2 + this.completeDigitWithFormat(strArray2[0], 2) + ":000");
+                return (minuteText + this.completeDigitWithFormat(secondParts[0], 2) + ":000");
             }
-            return (str2 + this.completeDigitWithFormat(strArray2[0], 2) + ":" + this.completeDigitWithFormat(strArray2[1].PadRight(3, '0').Substring(0, 3), 3));
+            return (minuteText + this.completeDigitWithFormat(secondParts[0], 2) + ":" + this.completeDigitWithFormat(secondParts[1].PadRight(3, '0').Substring(0, 3), 3));
         }
 
         private void Start()
