@@ -35,18 +35,17 @@ public class SharedContent : MonoBehaviour
     public void Music_Fx_Off()
     {
         GTSoundManager.instance_.PlayMusic(GTSoundManager.SoundName.BTNClickSFX);
-        float num = 0f;
-        // If "vM" is not an exposed mixer parameter, GetFloat returns false and num stays 0, so
+        // If "vM" is not an exposed mixer parameter, GetFloat returns false and volume is 0, so
         // neither branch runs.
-        this.audioMixer.GetFloat("vM", out num);
+        this.audioMixer.GetFloat("vM", out float volume);
         // Toggles between -8 dB (on) and -88 dB (off). Values are truncated to int, and any other
         // level leaves the mixer unchanged.
-        if ((int)num == -8)
+        if ((int)volume == -8)
         {
             this.audioMixer.SetFloat("vM", -88f);
             this.musicBTN.GetComponent<Image>().sprite = this.OffBTN;
         }
-        else if ((int)num == -88)
+        else if ((int)volume == -88)
         {
             this.audioMixer.SetFloat("vM", -8f);
             this.musicBTN.GetComponent<Image>().sprite = this.OnBTN;
@@ -81,15 +80,14 @@ public class SharedContent : MonoBehaviour
     public void Sound_Fx_On_Off()
     {
         GTSoundManager.instance_.PlayMusic(GTSoundManager.SoundName.BTNClickSFX);
-        float num = 0f;
-        this.audioMixer.GetFloat("vFX", out num);
+        this.audioMixer.GetFloat("vFX", out float volume);
         // Same toggle on "vFX", but the on level is +2 dB.
-        if ((int)num == 2)
+        if ((int)volume == 2)
         {
             this.audioMixer.SetFloat("vFX", -88f);
             this.soundBTN.GetComponent<Image>().sprite = this.OffBTN;
         }
-        else if ((int)num == -88)
+        else if ((int)volume == -88)
         {
             this.audioMixer.SetFloat("vFX", 2f);
             this.soundBTN.GetComponent<Image>().sprite = this.OnBTN;
