@@ -85,13 +85,13 @@ public class RankCalculatorController : MonoBehaviour
         RankOfVehical[] vs = rankWiseLap;
         int lapIndex = -1; int tmpIndex = -1;
         
-        // chd[1] is the first index past the current run of equal laps, so the loop stops once
+        // lapRun[1] is the first index past the current run of equal laps, so the loop stops once
         // that run reaches the end of the array.
         do
         {
-            int[] chd = getSameLapIndex(rankWiseLap, lapIndex);
+            int[] lapRun = getSameLapIndex(rankWiseLap, lapIndex);
             tmpIndex = lapIndex;
-            lapIndex = chd[1];
+            lapIndex = lapRun[1];
 
             // A difference of 1 means the run holds a single vehicle; nothing is reordered for it.
             if (distanceBetweenValues(lapIndex, tmpIndex) == 1)
@@ -112,9 +112,9 @@ public class RankCalculatorController : MonoBehaviour
 
                 do
                 {
-                    int[] cArray = getSameCheckpointIndex(vs, checkpointIndex);
+                    int[] checkpointRun = getSameCheckpointIndex(vs, checkpointIndex);
                     tmpCheckIndex = checkpointIndex;
-                    checkpointIndex = System.Math.Min(cArray[1], lapIndex);
+                    checkpointIndex = System.Math.Min(checkpointRun[1], lapIndex);
 
                     vs = sortInDistanceWiseOrder(vs, tmpCheckIndex, checkpointIndex - 1, false);
                 } while (checkpointIndex + 1 < lapIndex);
