@@ -27,7 +27,6 @@ public class TweenRotation : MonoBehaviour
 
     static float Lerp(float a, float b, float t)
     {
-        float d = ((b - a) % 360f + 540f) % 360f - 180f;
-        return a + d * t;
+        return a + Quaternion.ShortTurn(b - a) * t;
     }
 }

@@ -51,12 +51,13 @@ namespace UnityEngine
         public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
         {
             Vector3 turn = to.angles - from.angles;
-            turn = new Vector3(Short(turn.x), Short(turn.y), Short(turn.z));
+            turn = new Vector3(ShortTurn(turn.x), ShortTurn(turn.y), ShortTurn(turn.z));
             float m = turn.magnitude;
             return m <= maxDegreesDelta ? to : Euler(from.angles + turn * (maxDegreesDelta / m));
         }
 
-        static float Short(float a) { a = Wrap(a); return a > 180f ? a - 360f : a; }
+        /// <summary>A turn of a degrees taken the short way round, in [-180, 180).</summary>
+        internal static float ShortTurn(float a) => (a % 360f + 540f) % 360f - 180f;
 
         /// <summary>Rotates about z, then x, then y, Unity's order.</summary>
         public static Vector3 operator *(Quaternion q, Vector3 v) =>
